@@ -564,11 +564,12 @@ public class AdsManager : MonoBehaviour
 	public void InitHeyzapAds(string _heyzappid)
 	{
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
-			// Starts Heyzap with flags 0, then fetches an interstitial so the fallbacks have one
-			// to show.
+			// Starts Heyzap with flags 0, then fetches an interstitial and an incentivized ad so
+			// the fallbacks have them to show.
 			HeyzapAds.Start (_heyzappid, 0);
 			HZInterstitialAd.Fetch
 	();
+			HZIncentivizedAd.Fetch ();
 		}
 	}
 
@@ -883,6 +884,8 @@ public class AdsManager : MonoBehaviour
 			string[] args = ev.Split( separator );
 			double amountGivenToUser = double.Parse( args[1] );
 			string currencyGivenToUser = args[2];
+			print("onAppLovinEventReceived reward received for "
+				+ amountGivenToUser.ToString() + " " + currencyGivenToUser);
 		} else if( ev.Contains( "LOADEDREWARDED" ) ) {
 		} else if( ev.Contains( "LOADREWARDEDFAILED" ) ) {
 		} else if( ev.Contains( "HIDDENREWARDED" ) ) {
