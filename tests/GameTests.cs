@@ -140,6 +140,9 @@ public class GameTests
         Host.Frame();
         Assert.Contains("Heyzap incentivized hz shown", Log);
         Assert.True(snake == null && Snake);
+        snake = Snake;
+        Host.Frame();
+        Assert.True(snake);
         ads.ShowLevelFailedAds();
         Assert.Contains("Heyzap interstitial hz shown", Log);
     }
