@@ -632,6 +632,9 @@ public class AdsManager : MonoBehaviour
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
 			// Create the interstitial unit with a placement ID (generate your own on the Audience Network website)
 			interstitialAd = new AudienceNetwork.InterstitialAd (FacebookInterstitialId);
+			// Each ad's callbacks release that ad once it is done with: failed, closed, or replaced
+			// before it loaded.
+			AudienceNetwork.InterstitialAd ad = interstitialAd;
 			// Register this game object with the ad.
 			interstitialAd.Register (this.gameObject);
 
@@ -640,12 +643,17 @@ public class AdsManager : MonoBehaviour
 			// Set delegates to get notified on changes (as per your requirement)
 			interstitialAd.InterstitialAdDidLoad = (delegate () {
 				
-				// This flag is the only readiness signal that the Facebook fallbacks check.
-				isLoaded = true;
+				// This flag is the only readiness signal that the Facebook fallbacks check, so a
+				// replaced ad that loads late leaves it to the current one.
+				if (ad == interstitialAd) {
+					isLoaded = true;
+				} else {
+					ad.Dispose ();
+				}
 			});
 
 			interstitialAd.InterstitialAdDidFailWithError = (delegate (string error) {
-				
+				ad.Dispose ();
 			});
 
 			interstitialAd.InterstitialAdWillLogImpression = (delegate () {
@@ -660,7 +668,7 @@ public class AdsManager : MonoBehaviour
 			// AdMob outside scene 0.
 			interstitialAd.InterstitialAdDidClose = (delegate () {
 				AdsTypeAndDefaultSetting.AdsClosedEvent ();
-
+				ad.Dispose ();
 			});
 
 			// Initiate the request to load the ad.

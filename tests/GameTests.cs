@@ -298,6 +298,7 @@ public class GameTests
         PlayerPrefs.SetString(AdsTypeAndDefaultSetting.playerprefkey, AdsTypeAndDefaultSetting.quit);
         Host.Frame();
         Assert.Contains("Facebook interstitial fb closed", Log);
+        Assert.Contains("Facebook interstitial fb disposed at full screen", Log);
         Assert.True(Application.hasQuit);
     }
 
