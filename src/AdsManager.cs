@@ -68,7 +68,7 @@ public class AdsManager : MonoBehaviour
 
 	/// <summary>
 	/// Keeps one persistent manager across scene loads. A later copy destroys its own GameObject,
-	/// so any other components on that object go with it.
+	/// so any other components on that object go with it, and subscribes to nothing.
 	/// </summary>
 	void Awake()
 	{
@@ -80,7 +80,10 @@ public class AdsManager : MonoBehaviour
 		else
 		{
 			if(this != _instance)
+			{
 				Destroy(this.gameObject);
+				return;
+			}
 		}
 
         rewardBasedVideo = RewardBasedVideoAd.Instance;
