@@ -552,11 +552,10 @@ public class AdsManager : MonoBehaviour
 	public void ShowUnityRewardedVideo()
 	{
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
-			if(Advertisement.IsReady())
+			if(Advertisement.IsReady(zoneId))
 			{
 				ShowOptions options = new ShowOptions();
-				// Shows the "rewardedVideo" placement. The readiness check above is for the
-				// default placement, not this zone.
+				// Shows the "rewardedVideo" placement once that placement is ready.
 				Advertisement.Show(zoneId, options);
 			}
 		}

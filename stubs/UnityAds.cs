@@ -28,7 +28,7 @@ namespace UnityEngine.Advertisements
                 Advertisement.gameId = gameId;
         }
 
-        public static bool IsReady() => isInitialized;
+        public static bool IsReady(string placementId = null) => isInitialized;
 
         public static void Show() => Show("default placement", null);
 
