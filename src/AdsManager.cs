@@ -634,8 +634,8 @@ public class AdsManager : MonoBehaviour
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
 			// Create the interstitial unit with a placement ID (generate your own on the Audience Network website)
 			interstitialAd = new AudienceNetwork.InterstitialAd (FacebookInterstitialId);
-			// Each ad's callbacks release that ad once it is done with: failed, closed, or replaced
-			// before it loaded.
+			// Each ad releases itself from its own callbacks: when it fails, when it closes (a shown
+			// ad stays until then), or when it loads after a newer ad has replaced it.
 			AudienceNetwork.InterstitialAd ad = interstitialAd;
 			// Register this game object with the ad.
 			interstitialAd.Register (this.gameObject);
