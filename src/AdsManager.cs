@@ -683,9 +683,7 @@ public class AdsManager : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
 			// Clean up the banner before creating a new one.
-			if (adView) {
-				adView.Dispose ();
-			}
+			HideFacebookBanner ();
 			// Create the banner unit with a placement ID (generate your own on the Audience Network website)
 			adView = new AudienceNetwork.AdView (FacebookBannerId, AudienceNetwork.AdSize.BANNER_HEIGHT_50);
 			// Register this game object with the ad.
