@@ -6,7 +6,6 @@ using Heyzap;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
-using System.Timers;
 
 public class AdsManager : MonoBehaviour
 {
@@ -906,11 +905,6 @@ public class AdsManager : MonoBehaviour
 
 	// start app
 	public class AdEventListenerImplementation: StartAppWrapper.AdEventListener {
-
-		/// <summary>
-		/// Each listener instance creates its own display listener.
-		/// </summary>
-		private StartAppWrapper.AdDisplayListener adDisplayListener = new AdDisplayListenerImplementation();
 
 		public void onReceiveAd() {
 			Debug.Log("Ad received");
