@@ -568,8 +568,7 @@ public class AdsManager : MonoBehaviour
 			// Starts Heyzap with flags 0, then fetches an interstitial and an incentivized ad so
 			// the fallbacks have them to show.
 			HeyzapAds.Start (_heyzappid, 0);
-			HZInterstitialAd.Fetch
-	();
+			HZInterstitialAd.Fetch ();
 			HZIncentivizedAd.Fetch ();
 		}
 	}
@@ -582,7 +581,7 @@ public class AdsManager : MonoBehaviour
 		}
 	}
 
-	//*********** AppLoval ads ***********//
+	//*********** AppLovin ads ***********//
 	public void InitAppLovin(string sdk_key)
 	{
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
