@@ -212,7 +212,7 @@ public class AdsManager : MonoBehaviour
 		// handlers.
 		nativeExpressAdViewAtBottomLeft = new NativeExpressAdView(id, new AdSize(280, 250), AdPosition.BottomLeft);
 		nativeExpressAdViewAtBottomLeft.OnAdLoaded += HandleNativeExpressAdLoaded;
-		nativeExpressAdViewAtBottomLeft.OnAdFailedToLoad += HandleNativeExpresseAdFailedToLoad;
+		nativeExpressAdViewAtBottomLeft.OnAdFailedToLoad += HandleNativeExpressAdFailedToLoad;
 		nativeExpressAdViewAtBottomLeft.OnAdOpening += HandleNativeExpressAdOpened;
 		nativeExpressAdViewAtBottomLeft.OnAdClosed += HandleNativeExpressAdClosed;
 		nativeExpressAdViewAtBottomLeft.OnAdLeavingApplication += HandleNativeExpressAdLeftApplication;
@@ -350,7 +350,7 @@ public class AdsManager : MonoBehaviour
 
 		nativeExpressAdViewAtBottomRight = new NativeExpressAdView(id, new AdSize(280, 250), AdPosition.BottomRight);
 		nativeExpressAdViewAtBottomRight.OnAdLoaded += HandleNativeExpressAdLoaded;
-		nativeExpressAdViewAtBottomRight.OnAdFailedToLoad += HandleNativeExpresseAdFailedToLoad;
+		nativeExpressAdViewAtBottomRight.OnAdFailedToLoad += HandleNativeExpressAdFailedToLoad;
 		nativeExpressAdViewAtBottomRight.OnAdOpening += HandleNativeExpressAdOpened;
 		nativeExpressAdViewAtBottomRight.OnAdClosed += HandleNativeExpressAdClosed;
 		nativeExpressAdViewAtBottomRight.OnAdLeavingApplication += HandleNativeExpressAdLeftApplication;
@@ -822,7 +822,7 @@ public class AdsManager : MonoBehaviour
 		print("HandleNativeExpressAdAdLoaded event received");
 	}
 
-	public void HandleNativeExpresseAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+	public void HandleNativeExpressAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
 		print("HandleNativeExpressAdFailedToReceiveAd event received with message: "
 			+ args.Message);
