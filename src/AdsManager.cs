@@ -532,7 +532,7 @@ public class AdsManager : MonoBehaviour
 	public void InitUnityadd(string _unityid) {
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
 			// Initialize runs only once; later calls with a different id do nothing.
-			if (Advertisement.isInitialized == false) {
+			if (!Advertisement.isInitialized) {
 				Advertisement.Initialize (_unityid);
 			}
 		}
@@ -602,7 +602,7 @@ public class AdsManager : MonoBehaviour
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
 			// The next interstitial is preloaded right after a show, so each shown ad is followed
 			// by one load.
-			if (AppLovin.HasPreloadedInterstitial () == true) {
+			if (AppLovin.HasPreloadedInterstitial ()) {
 				AppLovin.ShowInterstitial ();
 				LoadAppLovinInterstitial ();
 			}
